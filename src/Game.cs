@@ -32,8 +32,6 @@ namespace Kasta
             layer1 = new Background(4090);
             layer2 = new Background(4090);
             player = new Player();
-            // Extra obstacle that is updated and tested for collision but never drawn and never
-            // reset by resetLevel.
             shit = new Obstacle(new Vector2(1280, 200), "bird", 3,130);
             platforms = new Platform[21];
             obstacles = new Obstacle[20];
@@ -45,9 +43,7 @@ namespace Kasta
             initLevel();
         }
         /// <summary>
-        /// Puts every object back at its starting X. These values must match initLevel, except that
-        /// platforms skip the +800 shift their constructor adds, so after a reset each platform
-        /// sits 800 pixels further left than at first start.
+        /// Puts every object back at its starting X. These values must match initLevel.
         /// </summary>
         public void resetLevel() {
             layer0.x = 0;
@@ -96,6 +92,7 @@ namespace Kasta
             // Obstacles 15 to 19 are not reset and keep whatever X they had scrolled to.
             obstacles[13].Left = 7300;
             obstacles[14].Left = 4300;
+            shit.Left = 1280;
 
         }
         /// <summary>
@@ -234,6 +231,7 @@ namespace Kasta
             for(int i = 0; i < cantObstaculos; i++) {
                 obstacles[i].Draw(batch);
             }
+            shit.Draw(batch);
             player.Draw(batch);
         }
     }

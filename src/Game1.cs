@@ -63,6 +63,7 @@ namespace Kasta
                 actualScreen = 0;
             }
             if (actualScreen == 0){
+                menu.Update();
                 if (keyboard.IsKeyDown(Keys.Enter))
                 {
                     actualScreen = 1;
@@ -74,8 +75,6 @@ namespace Kasta
             }
             else
             {
-                // Only the level is updated. Menu.Update is never called, so the menu backgrounds
-                // stay still.
                 game.Update((float)(gameTime.ElapsedGameTime.TotalSeconds), keyboard);
             }
             base.Update(gameTime);

@@ -33,8 +33,7 @@ namespace Kasta
         }
 
         /// <summary>
-        /// Scrolls the layers at fixed speeds, independent of game speed. Game1 never calls this
-        /// method.
+        /// Scrolls the layers at fixed speeds, independent of game speed.
         /// </summary>
         public void Update() {
             layer0.Update(2);

@@ -14,11 +14,8 @@ namespace Kasta
         public Vector2 position;
         Texture2D image;
         int margin;
-        /// <summary>
-        /// Every platform is shifted 800 pixels right of the X passed in.
-        /// </summary>
         public Platform(int x, int y, int margin) {
-            position.X = x + 800;
+            position.X = x;
             position.Y = y;
             this.margin = margin;
         }

@@ -110,8 +110,7 @@ namespace Kasta
             framesPerSecond = 15;            
             // frameCount is 7, so the frame index runs from 0 to 6.
             frameCount = 7;
-            // Computed once here. Update later changes framesPerSecond but never recomputes this
-            // value, so the animation rate stays fixed at 15 fps.
+            // Update recomputes this from the rate it is given.
             timePerFrame = 1f / framesPerSecond;
             totalElapsed = 0;
             spriteSize = 200;
@@ -220,6 +219,7 @@ namespace Kasta
         public void Update(float elapsed, KeyboardState keyboard, int framesPerSecond)
         {
             this.framesPerSecond = framesPerSecond;
+            timePerFrame = 1f / framesPerSecond;
             UpdateFrame(elapsed);
             UpdatePos(keyboard);
         }

@@ -9,7 +9,7 @@ namespace Kasta.Tests
 {
     public class GameTests : IClassFixture<GameFixture>
     {
-        static readonly Color Runner = new Color(240, 200, 40);
+        static readonly Color Runner = new Color(240, 200, 40), Bird = new Color(20, 200, 20);
         readonly GameFixture fixture;
 
         public GameTests(GameFixture fixture)
@@ -25,6 +25,60 @@ namespace Kasta.Tests
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
                 Assert.True(MediaPlayer.IsRepeating);
             });
+        }
+
+        [Fact]
+        public void TitleScreenLayersScroll()
+        {
+            fixture.Run(() =>
+            {
+                Menu menu = Field<Menu>(fixture.Game1, "menu");
+                Background[] layers = { Field<Background>(menu, "layer0"), Field<Background>(menu, "layer1"), Field<Background>(menu, "layer2") };
+                layers[0].x = layers[1].x = layers[2].x = 0;
+                fixture.Game1.Step();
+                Assert.Equal(new float[] { -2, -5, -6 }, new float[] { layers[0].x, layers[1].x, layers[2].x });
+            });
+        }
+
+        [Fact]
+        public void RestartRestoresStartLayout()
+        {
+            fixture.Run(() =>
+            {
+                Game game = new Game();
+                game.Load(fixture.Game1.Content);
+                Platform[] platforms = Field<Platform[]>(game, "platforms");
+                Obstacle[] obstacles = Field<Obstacle[]>(game, "obstacles");
+                Assert.Equal(platforms[3].position.X, obstacles[12].Left);
+                Assert.Equal(platforms[13].position.X, obstacles[13].Left);
+                float[] start = Array.ConvertAll(platforms, platform => platform.position.X);
+                for (int i = 0; i < 100; i++) game.Update(Frame, None);
+                game.resetLevel();
+                Assert.Equal(start, Array.ConvertAll(platforms, platform => platform.position.X));
+            });
+        }
+
+        [Fact]
+        public void HighBirdIsDrawnAndPutBackOnReset()
+        {
+            fixture.Run(() =>
+            {
+                Game game = fixture.NewGame();
+                for (int i = 0; i < 10; i++) game.Update(Frame, None);
+                Assert.Equal(Bird, fixture.Pixel(game, 1250, 240));
+                for (int i = 0; i < 100; i++) game.Update(Frame, None);
+                game.resetLevel();
+                for (int i = 0; i < 10; i++) game.Update(Frame, None);
+                Assert.Equal(Bird, fixture.Pixel(game, 1250, 240));
+            });
+        }
+
+        [Fact]
+        public void AnimationRateFollowsGivenRate()
+        {
+            Player player = new Player();
+            player.Update(0.05f, None, 30);
+            Assert.Equal(1, player.frame);
         }
 
         [Fact]
@@ -133,7 +187,6 @@ namespace Kasta.Tests
                 player.status = 2;
                 player.position.Y = 300;
                 Platform platform = new Platform(0, 550, 20);
-                platform.position.X = 0;
                 platform.Load(fixture.Game1.Content, 0);
                 for (int i = 0; i < 30 && player.status == 2; i++)
                 {
