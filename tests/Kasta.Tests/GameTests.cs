@@ -18,10 +18,11 @@ namespace Kasta.Tests
         }
 
         [Fact]
-        public void SongStartsAndLoops()
+        public void StartIsWindowedAndLoopsSong()
         {
             fixture.Run(() =>
             {
+                Assert.False(fixture.Game1.GraphicsDevice.PresentationParameters.IsFullScreen);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
                 Assert.True(MediaPlayer.IsRepeating);
             });
