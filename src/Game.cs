@@ -50,6 +50,8 @@ namespace Kasta
             layer1.x = 0;
             layer2.x = 0;
             player.Top = 500;
+            player.status = 0;
+            player.ySpeed = 0;
             dist = 0;
             gameSpeed = 8;
             //platforms

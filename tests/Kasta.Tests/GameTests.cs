@@ -54,8 +54,11 @@ namespace Kasta.Tests
                 Assert.Equal(platforms[13].position.X, obstacles[13].Left);
                 float[] start = Array.ConvertAll(platforms, platform => platform.position.X);
                 for (int i = 0; i < 100; i++) game.Update(Frame, None);
+                game.Update(Frame, new KeyboardState(Keys.Space));
                 game.resetLevel();
                 Assert.Equal(start, Array.ConvertAll(platforms, platform => platform.position.X));
+                game.Update(Frame, None);
+                Assert.Equal(500, game.player.position.Y);
             });
         }
 
