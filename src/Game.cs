@@ -19,7 +19,7 @@ namespace Kasta
         Background layer1;
         Background layer2;
         public Player player;
-        Obstacle shit;
+        Obstacle highBird;
         Platform[] platforms;
         Obstacle[] obstacles;
         int cantObstaculos;
@@ -32,7 +32,7 @@ namespace Kasta
             layer1 = new Background(4090);
             layer2 = new Background(4090);
             player = new Player();
-            shit = new Obstacle(new Vector2(1280, 200), "bird", 3,130);
+            highBird = new Obstacle(new Vector2(1280, 200), "bird", 3,130);
             platforms = new Platform[21];
             obstacles = new Obstacle[20];
             // Load and the update loops use this count, so it must not exceed the obstacles array
@@ -94,7 +94,7 @@ namespace Kasta
             // Obstacles 15 to 19 are not reset and keep whatever X they had scrolled to.
             obstacles[13].Left = 7300;
             obstacles[14].Left = 4300;
-            shit.Left = 1280;
+            highBird.Left = 1280;
 
         }
         /// <summary>
@@ -156,7 +156,7 @@ namespace Kasta
             layer1.Load(content, 1);
             layer2.Load(content, 2);
             player.Load(content);
-            shit.Load(content);
+            highBird.Load(content);
             // The argument picks the texture file platform0, platform1 or platform2 for each
             // platform.
             platforms[0].Load(content, 1);
@@ -193,8 +193,8 @@ namespace Kasta
             layer2.Update(gameSpeed);
             // Sprite animation rate is tied to scroll speed, for example 15 fps at speed 8.
             player.Update(elapsed,keyboard,gameSpeed+7);           
-            player.collide(shit);
-            shit.Update(gameSpeed, elapsed);
+            player.collide(highBird);
+            highBird.Update(gameSpeed, elapsed);
             // Counts frames, not seconds. Every 1251 updates the speed rises by 2, so at 60 Hz
             // that is about every 21 seconds.
             dist++;
@@ -233,7 +233,7 @@ namespace Kasta
             for(int i = 0; i < cantObstaculos; i++) {
                 obstacles[i].Draw(batch);
             }
-            shit.Draw(batch);
+            highBird.Draw(batch);
             player.Draw(batch);
         }
     }
