@@ -215,7 +215,7 @@ namespace Kasta
                 player.collide(obstacles[i]);
             }
             // Platforms are moved before Collide, so the landing test uses this frame's position.
-            for (int i = 0; i < 21; i++)
+            for (int i = 0; i < platforms.Length; i++)
             {
                 platforms[i].Update(gameSpeed);
                 platforms[i].Collide(player);
@@ -226,7 +226,7 @@ namespace Kasta
             layer0.Draw(batch);
             layer1.Draw(batch);
             layer2.Draw(batch);
-            for (int i = 0; i < 21; i++)
+            for (int i = 0; i < platforms.Length; i++)
             {
                 platforms[i].draw(batch);
             }
