@@ -174,16 +174,16 @@ namespace Kasta
             // the ground, which falls through to the normal animation.
             if (ySpeed < -12 && ySpeed > -18.5f)
             {
-                frameSource = new Rectangle(0, 200, spriteSize, spriteSize);
+                frameSource = new Rectangle(0, spriteSize, spriteSize, spriteSize);
             } else if (ySpeed < 0 && ySpeed >= -12) 
             {
-                frameSource = new Rectangle(200, 200, spriteSize, spriteSize);
+                frameSource = new Rectangle(spriteSize, spriteSize, spriteSize, spriteSize);
             } else if(ySpeed > 0 && ySpeed < 7)
             {
-                frameSource = new Rectangle(400, 200, spriteSize, spriteSize);
+                frameSource = new Rectangle(2 * spriteSize, spriteSize, spriteSize, spriteSize);
             } else if (ySpeed > 7) 
             {
-                frameSource = new Rectangle(600, 200, spriteSize, spriteSize);
+                frameSource = new Rectangle(3 * spriteSize, spriteSize, spriteSize, spriteSize);
             } else 
             {
                 frameSource = new Rectangle(frame * spriteSize, status * spriteSize, spriteSize, spriteSize);
