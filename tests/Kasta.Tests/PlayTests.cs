@@ -22,7 +22,7 @@ namespace Kasta.Tests
             {
                 try
                 {
-                    string geometry = Tool("xdotool", "search --sync --all --pid " + game.Id + " --name Kasta windowraise windowfocus --sync getwindowgeometry --shell");
+                    string geometry = Tool("xdotool", "search --sync --onlyvisible --all --pid " + game.Id + " --name Kasta windowraise windowfocus --sync getwindowgeometry --shell");
                     Assert.Contains("WIDTH=1280", geometry);
                     Assert.Contains("HEIGHT=720", geometry);
                     WaitFor(640, 100, Splash);
